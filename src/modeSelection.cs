@@ -33,17 +33,19 @@ public class modeSelection : MonoBehaviour {
 
     public void _OnModeHandler(Button btn){
 
-        // The GameObject name of the button, "carrier" or "free", picks the mode. Neither flag is
-        // cleared here, so both can end up set to 1.
+        // The GameObject name of the button, "carrier" or "free", picks the mode. The other flag is
+        // cleared, so only the picked mode's flag is 1.
         switch (btn.gameObject.name)
         {
                     case "carrier":
                                  PlayerPrefs.SetInt("carrierMode",1);
+                                 PlayerPrefs.SetInt("freeMode",0);
                                  Debug.Log("Hunting Mode....");
                                 _next.GetComponent<Button>().interactable = true;
                                  break;
                      case "free":
                                 PlayerPrefs.SetInt("freeMode", 1);
+                                PlayerPrefs.SetInt("carrierMode",0);
                                 Debug.Log("Free Mode....");
                                 _next.GetComponent<Button>().interactable = true;
                                 break;
@@ -57,8 +59,7 @@ public class modeSelection : MonoBehaviour {
 
     public void _OnNext(){
 
-        // Carrier mode wins when both flags are 1. nextPanel[1] is the carrier panel and
-        // nextPanel[0] the free one.
+        // nextPanel[1] is the carrier panel and nextPanel[0] the free one.
         if (PlayerPrefs.GetInt("carrierMode") == 1){
 
             nextPanel[1].SetActive(true);
@@ -91,6 +92,7 @@ public class modeSelection : MonoBehaviour {
 
      public void onFreeMode(){
 		PlayerPrefs.SetInt("freeMode", 1);
+		PlayerPrefs.SetInt("carrierMode", 0);
 		SceneManager.LoadScene("Loding1");
      }
 
@@ -100,6 +102,7 @@ public class modeSelection : MonoBehaviour {
      /// </summary>
      public void onCarrierMode(){
 		PlayerPrefs.SetInt("carrierMode", 1);
+		PlayerPrefs.SetInt("freeMode", 0);
 		SceneManager.LoadScene("LevelSelection");
      }
 
