@@ -8,8 +8,7 @@ public class LevelSelections : MonoBehaviour {
     public static int pick_Target = 0;
 
     /// <summary>
-    /// Reads "LevelID", a different key from the "LevelId" written by the level picker, and keeps
-    /// separate target counts.
+    /// Reads "LevelId", the level chosen by the level picker, and keeps its own target counts.
     /// </summary>
     private int[] targetsOfAllLevels = { 2, 4, 5, 5, 7, 7, 9, 10, 11, 12 };
     private int levelNO;
@@ -20,7 +19,7 @@ public class LevelSelections : MonoBehaviour {
         for (int i = 0; i < levels.Length; i++) {
             levels[i].SetActive(false);
         }
-        levelNO = PlayerPrefs.GetInt("LevelID", 0);
+        levelNO = PlayerPrefs.GetInt("LevelId", 0);
         totel_Target = targetsOfAllLevels[levelNO];
         levels[levelNO].SetActive(true);
     }
@@ -35,10 +34,9 @@ public class LevelSelections : MonoBehaviour {
             pick_Target = 0;
             GamePlaySound.audio_Instance.Audio.Pause();
             UI.ui_Intance.audio.PlayOneShot(UI.ui_Intance.levelCom_Sound);    //Level Complete Sound
-            // Uses "LevelID" and "UnlockLevel", keys separate from the picker's "LevelId" and
-            // "UnlockedLevel".
-            if (PlayerPrefs.GetInt("LevelID", 1) == PlayerPrefs.GetInt("UnlockLevel", 0)) {
-                PlayerPrefs.SetInt("UnlockLevel", PlayerPrefs.GetInt("UnlockLevel", 0) + 1);
+            // Uses the picker's keys, so winning the newest unlocked level unlocks the next one.
+            if (PlayerPrefs.GetInt("LevelId", 1) == PlayerPrefs.GetInt("UnlockedLevel", 0)) {
+                PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel", 0) + 1);
             }
             Debug.Log("LevelComplete..........");
         }

@@ -9,7 +9,7 @@ public class TimeCounter : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        SetTime(PlayerPrefs.GetInt("LevelID", 0));
+        SetTime(PlayerPrefs.GetInt("LevelId", 0));
         minuts = int.Parse(time.text.Split(':')[0]);
         seconds = int.Parse(time.text.Split(':')[1]);
         InvokeRepeating("StartCount", 1f, 1f);

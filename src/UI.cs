@@ -69,7 +69,7 @@ public class UI : MonoBehaviour
     {
         onClick();
         Time.timeScale = 1f;
-        LevelManager.p_Targets = 0;
+        LevelSelections.pick_Target = 0;
         Application.LoadLevel("GamesPlay");
         AdsNetwork.ShowNonIncentiveAd("facebook");
     }
@@ -78,7 +78,7 @@ public class UI : MonoBehaviour
     {
         onClick();
         Time.timeScale = 1f;
-        PlayerPrefs.SetInt("LevelID", PlayerPrefs.GetInt("LevelID") + 1);
+        PlayerPrefs.SetInt("LevelId", PlayerPrefs.GetInt("LevelId") + 1);
         SceneManager.LoadScene("LevelsSelection");
     }
 
