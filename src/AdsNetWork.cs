@@ -161,8 +161,8 @@ public class AdsNetwork : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Handlers are added on every reload of the shared rewarded instance, so they can stack and
-	/// fire more than once per reward.
+	/// Reloads after every close; each handler is removed before it is added so the shared
+	/// rewarded instance holds it once and every view rewards once.
 	/// </summary>
 	private void LoadAdmobRewardedVideo() {
 		//Create Admob rewarded video view
@@ -174,7 +174,9 @@ public class AdsNetwork : MonoBehaviour {
 		//Load the Admob rewarded video
 		admobRewardedVideo.LoadAd(request, admobRewardedVideolId);
 
+		admobRewardedVideo.OnAdRewarded -= HandleAdmobVideoOnAdRewarded;
 		admobRewardedVideo.OnAdRewarded += HandleAdmobVideoOnAdRewarded;
+		admobRewardedVideo.OnAdClosed -= HandleAdmobRewardedVideoOnAdClosed;
 		admobRewardedVideo.OnAdClosed += HandleAdmobRewardedVideoOnAdClosed;
 	}
 
