@@ -1,5 +1,6 @@
 // Stand-in for Unity's NavMeshAgent: no navigation mesh; each frame, while enabled and not
-// stopped, it moves its transform straight toward the destination at its speed.
+// stopped, it moves its transform straight toward the destination at its speed. Disabling it
+// drops its path, as in Unity.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -15,6 +16,8 @@ namespace UnityEngine.AI
             hasPath = true;
             return true;
         }
+
+        internal override void Disabled() => hasPath = false;
 
         public void Stop() => isStopped = true;
         public void Resume() => isStopped = false;

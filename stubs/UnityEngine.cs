@@ -113,7 +113,19 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        bool isEnabled = true;
+
+        public bool enabled
+        {
+            get => isEnabled;
+            set
+            {
+                if (isEnabled && !value) Disabled();
+                isEnabled = value;
+            }
+        }
+
+        internal virtual void Disabled() { }
     }
 
     public class MonoBehaviour : Behaviour
