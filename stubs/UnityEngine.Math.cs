@@ -35,7 +35,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.N);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.N * d);
         public static float Distance(Vector3 a, Vector3 b) => System.Numerics.Vector3.Distance(a.N, b.N);
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Quaternion
