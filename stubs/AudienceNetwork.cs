@@ -49,13 +49,12 @@ namespace AudienceNetwork
     {
         public static bool noFill;
         public static int shown;
-        public GameObject owner;
         bool loaded;
         public Action InterstitialAdDidLoad, InterstitialAdDidClose;
 
         public InterstitialAd(string placementId) { }
 
-        public void Register(GameObject gameObject) => owner = gameObject;
+        public void Register(GameObject gameObject) { }
 
         public void LoadAd()
         {
