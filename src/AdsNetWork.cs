@@ -249,6 +249,7 @@ public class AdsNetwork : MonoBehaviour {
 	}
 
 	private void SetupChartboostDelegate() {
+		Chartboost.didCompleteRewardedVideo -= HandleChartboostVideoReward;
 		Chartboost.didCompleteRewardedVideo += HandleChartboostVideoReward;
 	}
 
@@ -403,7 +404,7 @@ public class AdsNetwork : MonoBehaviour {
 	/// The amount and type are only logged; every network grants the same reward through
 	/// IncentiveAdReward.
 	/// </summary>
-	private void HandleAdmobVideoOnAdRewarded(object sender, Reward args) {
+	private static void HandleAdmobVideoOnAdRewarded(object sender, Reward args) {
 		string type = args.Type;
 		double amount = args.Amount;
 		MonoBehaviour.print(

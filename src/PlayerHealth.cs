@@ -24,8 +24,8 @@ public class PlayerHealth : MonoBehaviour
 
     public void _PlayerHeathDec(int demage)
     {
-        healthbar.sizeDelta = new Vector2(maxHealth, healthbar.sizeDelta.y);
         maxHealth -= demage;
+        healthbar.sizeDelta = new Vector2(maxHealth, healthbar.sizeDelta.y);
         if (maxHealth <= 0)
         {
             Debug.Log("Die...........");

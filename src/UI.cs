@@ -52,6 +52,7 @@ public class UI : MonoBehaviour
     {
         onClick();
         Time.timeScale = 1f;
+        LevelSelections.pick_Target = 0;
         SceneManager.LoadScene("Main");
         AdsNetwork.ShowNonIncentiveAd("unity");
     }

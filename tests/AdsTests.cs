@@ -110,8 +110,9 @@ public class AdsTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void EachAdmobRewardedViewRaisesTheRewardOnce()
+    public void EachRewardedViewRaisesTheRewardOnceAfterTheAdsObjectStartsAgain()
     {
+        UnityEngine.Object.Destroy(Ads().gameObject);
         Ads();
         for (int i = 0; i < 3; i++)
         {
@@ -120,6 +121,9 @@ public class AdsTests : SceneTest, IDisposable
         }
         Assert.Equal(3, RewardBasedVideoAd.shown);
         Assert.Equal(3, rewards);
+        AdsNetwork.ShowIncentiveAd("chartboost");
+        Host.Frame();
+        Assert.Equal((1, 4), (Chartboost.shown, rewards));
     }
 
     [Theory]

@@ -267,10 +267,11 @@ public class HuntTests : SceneTest
     {
         Level();
         var enemy = Enemy(30).gameObject;
-        enemy.SendMessage("Damage");
-        enemy.SendMessage("Damage");
-        Assert.Equal(98f, healthBar.sizeDelta.x);
-        for (int i = 0; i < 48; i++) enemy.SendMessage("Damage");
+        for (int i = 1; i <= 50; i++)
+        {
+            enemy.SendMessage("Damage");
+            Assert.Equal(100f - 2 * i, healthBar.sizeDelta.x);
+        }
         Assert.False(music.Audio.isPlaying);
         Assert.Equal("fail", ui.audio.played.Last().name);
         Host.Run(1.9f);
@@ -294,7 +295,7 @@ public class HuntTests : SceneTest
     }
 
     [Fact]
-    public void LevelMenusLoadTheirScenesAndARestartStartsAtNoKills()
+    public void LevelMenusLoadTheirScenesAndALevelEnteredAgainStartsAtNoKills()
     {
         Host.scenes = new[] { "Main", "GamesPlay" };
         Host.sceneLoaded = name => { if (name == "GamesPlay") Level(); };
@@ -306,8 +307,11 @@ public class HuntTests : SceneTest
         Assert.Equal("GamesPlay", Loaded(ui.onRestart));
         Host.Frame();
         Assert.Equal(("0", 1f), (kills.text, Time.timeScale));
+        Enemy(30).Take_Damage(100);
+        Host.Run(0.1f);
         Assert.Equal("Main", Loaded(ui.onMainMenu));
         Level();
+        Assert.Equal("0", kills.text);
         Assert.Equal("LevelsSelection", Loaded(ui.onNext));
         Assert.Equal(1, PlayerPrefs.GetInt("LevelId"));
     }
