@@ -26,7 +26,7 @@ public class AI_Enemy : MonoBehaviour {
     public Transform enemy;
     private Transform player;
     /// <summary>
-    /// True while alive; set false at zero health so the attack branch stops.
+    /// True while alive; set false at zero health so the walk, run, attack and bite branches stop.
     /// </summary>
     private bool isDie = true;
     private bool isAttack;
@@ -41,7 +41,7 @@ public class AI_Enemy : MonoBehaviour {
     }
 
     void Update() {
-        if (!isAttack) {
+        if (!isAttack && isDie) {
             if (Distance() < walk_Range) {
                 agent.Resume();
                 transform.LookAt(player.transform);
@@ -55,6 +55,8 @@ public class AI_Enemy : MonoBehaviour {
                 enemy.GetComponent<Animator>().SetBool("IsWalking", false);
                 enemy.GetComponent<Animator>().SetBool("IsRunning", true);
                 agent.speed = 6f;
+                agent.Resume();
+                agent.SetDestination(player.transform.position);
             }
         }
 
@@ -65,9 +67,12 @@ public class AI_Enemy : MonoBehaviour {
             enemy.GetComponent<Animator>().SetBool("IsRunning", false);
             enemy.GetComponent<Animator>().SetBool("IsBit", true);
             enemy.GetComponent<Rigidbody>().isKinematic = true;
+        } else {
+            isAttack = false;
         }
-        // Keeps biting within attack range plus 3, for example within 7 units at attack_Rang 4.
-        if (Vector3.Distance(enemy.position, player.position) < attack_Rang + 3f) {
+        // While alive, keeps biting within attack range plus 3, for example within 7 units at
+        // attack_Rang 4.
+        if (Vector3.Distance(enemy.position, player.position) < attack_Rang + 3f && isDie) {
             transform.LookAt(player.transform);
             enemy.GetComponent<Rigidbody>().isKinematic = true;
             enemy.GetComponent<Animator>().SetBool("Idle", false);
@@ -101,9 +106,8 @@ public class AI_Enemy : MonoBehaviour {
             isDie = false;
             enemy.GetComponent<Rigidbody>().isKinematic = true;
             agent.Stop();
-            // Death handling runs only when health lands exactly on 0; going below 0 stops the
-            // enemy but never counts it. With 100 health, hits must divide 100 evenly.
-            if (enemy_Health == 0) {
+            // Death handling runs once, on the hit that takes health to 0 or below.
+            if (enemy_Health + demage > 0) {
                 _Bar.SetActive(false);
                 enemy.GetComponent<Animator>().SetBool("IsBit", false);
                 enemy.GetComponent<Animator>().SetBool("IsDie", true);

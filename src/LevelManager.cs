@@ -35,8 +35,7 @@ public class LevelManager : MonoBehaviour {
             Invoke("Wait", 1.6f);
             GamePlaySound.audio_Instance.Audio.Pause();
             UI.ui_Intance.audio.PlayOneShot(UI.ui_Intance.levelCom_Sound);    //Level Complete Sound
-            // The default 1 here differs from the default 0 used elsewhere for the same key.
-            if (PlayerPrefs.GetInt("LevelId", 1) == PlayerPrefs.GetInt("UnlockedLevel", 0)) {
+            if (PlayerPrefs.GetInt("LevelId", 0) == PlayerPrefs.GetInt("UnlockedLevel", 0)) {
                 PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel", 0) + 1);
             }
         }

@@ -35,7 +35,7 @@ public class LevelSelections : MonoBehaviour {
             GamePlaySound.audio_Instance.Audio.Pause();
             UI.ui_Intance.audio.PlayOneShot(UI.ui_Intance.levelCom_Sound);    //Level Complete Sound
             // Uses the picker's keys, so winning the newest unlocked level unlocks the next one.
-            if (PlayerPrefs.GetInt("LevelId", 1) == PlayerPrefs.GetInt("UnlockedLevel", 0)) {
+            if (PlayerPrefs.GetInt("LevelId", 0) == PlayerPrefs.GetInt("UnlockedLevel", 0)) {
                 PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel", 0) + 1);
             }
             Debug.Log("LevelComplete..........");

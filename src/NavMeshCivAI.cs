@@ -105,9 +105,9 @@ public class NavMeshCivAI: MonoBehaviour {
             {
 
                 gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
-                // Picks up the route at the current index after the agent is enabled again, since
-                // the disabled agent dropped its path.
-                agent.SetDestination(waypoints[nextWayPointIndex].transform.position);
+                // Picks up the route at the current index, or the first waypoint past the last, after
+                // the agent is enabled again, since the disabled agent dropped its path.
+                agent.SetDestination(waypoints[nextWayPointIndex % waypoints.Length].transform.position);
                 isStopedByCharacter = false;
                 foreach (SWSWheelRotation checkWheel in GetComponentsInChildren<SWSWheelRotation>())
                 {

@@ -32,7 +32,7 @@ public class NavMeshTrafficAI : MonoBehaviour {
 		//Enabling Agent
 		agent.enabled = true;
 		//Setting NexWaypoint
-		nextWayPointIndex = spawnIndex + 1;
+		nextWayPointIndex = (spawnIndex + 1) % waypoints.Length;
 		//setting Agentdestination
 		agent.SetDestination(waypoints[nextWayPointIndex].transform.position);
 	}
@@ -100,7 +100,7 @@ public class NavMeshTrafficAI : MonoBehaviour {
 			{
 
 				gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
-				agent.SetDestination(waypoints[nextWayPointIndex].transform.position);
+				agent.SetDestination(waypoints[nextWayPointIndex % waypoints.Length].transform.position);
 				isStopedByCharacter = false;
 				foreach (SWSWheelRotation checkWheel in GetComponentsInChildren<SWSWheelRotation>())
 				{

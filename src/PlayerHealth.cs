@@ -26,7 +26,7 @@ public class PlayerHealth : MonoBehaviour
     {
         maxHealth -= demage;
         healthbar.sizeDelta = new Vector2(maxHealth, healthbar.sizeDelta.y);
-        if (maxHealth <= 0)
+        if (maxHealth <= 0 && maxHealth + demage > 0)
         {
             Debug.Log("Die...........");
             Invoke("Wait", 2f);

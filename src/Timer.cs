@@ -22,7 +22,7 @@ public class Timer : MonoBehaviour
 		
 		// The decrement happens before display, so a start of 1:30 shows 1:29 first.
 		seconds--;
-		timerTxt.text = minutes.ToString() + ":" + seconds.ToString();
+		timerTxt.text = minutes.ToString() + ":" + seconds.ToString("00");
 
 		// Carry: at 0 seconds with minutes left, a minute is taken and seconds become 60, so the
 		// next tick shows 59.
@@ -30,10 +30,10 @@ public class Timer : MonoBehaviour
 			minutes--;
 			seconds = 60;
 		} 
-		// levelFail is called again on every later tick, because seconds keeps dropping below 0
-		// and never returns to 0 without a minute to carry.
+		// The repeat stops at 0:00, so levelFail is called once and the display stays there.
 		if (minutes == 0 && seconds == 0)
 		{
+			CancelInvoke("timerFunction");
 			GamePlaymanager._instance.levelFail ();
 		}
 	}

@@ -353,13 +353,13 @@ public class CityTests : SceneTest
             t.timerTxt = clock;
         });
         Host.Frame();
-        Assert.Equal("1:1", clock.text);
+        Assert.Equal("1:01", clock.text);
         Host.Run(2f);
         Assert.Equal("0:59", clock.text);
         Host.Run(58.9f);
         Assert.False(ui.failPanel.activeSelf);
         Host.Run(0.4f);
-        Assert.Equal("0:0", clock.text);
+        Assert.Equal("0:00", clock.text);
         Assert.True(ui.failPanel.activeSelf);
         Assert.Equal(1, Advertisement.shown);
         Assert.Equal(0.000001f, Time.timeScale);

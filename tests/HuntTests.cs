@@ -210,7 +210,7 @@ public class HuntTests : SceneTest
         var agent = enemy.GetComponent<NavMeshAgent>();
         var animator = enemy.GetComponent<Animator>();
         Host.Frame();
-        Assert.Equal((6f, true, 12f), (agent.speed, animator.GetBool("IsRunning"), enemy.transform.position.z));
+        Assert.Equal((6f, true, 11.88f), (agent.speed, animator.GetBool("IsRunning"), (float)Math.Round(enemy.transform.position.z, 2)));
         enemy.transform.position = new Vector3(0, 0, 9);
         agent.Stop();
         Host.Frame();
@@ -220,24 +220,29 @@ public class HuntTests : SceneTest
         Assert.True(agent.isStopped);
         Assert.True(animator.GetBool("IsBit"));
         Assert.InRange(enemy.Distance(), 3.5f, 4f);
+        dino.transform.position = new Vector3(0, 0, -5);
+        Host.Run(0.5f);
+        Assert.False(agent.isStopped);
     }
 
     [Fact]
     public void HitsShrinkTheBarAndADeadEnemyCountsOnce()
     {
         Level();
-        var enemy = Enemy(30);
-        enemy.Take_Damage(10);
-        Assert.Equal(90f, enemy.health_Bar.sizeDelta.x);
-        for (int i = 0; i < 9; i++) enemy.Take_Damage(10);
-        enemy.Take_Damage(10);
+        var enemy = Enemy(6);
+        enemy.Take_Damage(30);
+        Assert.Equal(70f, enemy.health_Bar.sizeDelta.x);
+        for (int i = 0; i < 3; i++) enemy.Take_Damage(30);
+        enemy.Take_Damage(30);
         Assert.False(enemy._Bar.activeSelf);
         Assert.True(enemy.GetComponent<Animator>().GetBool("IsDie"));
         Host.Run(3.9f);
-        Assert.Equal(1, LevelSelections.pick_Target);
-        Assert.True(enemy);
+        Assert.Equal((1, 6f, false), (LevelSelections.pick_Target, enemy.transform.position.z, enemy.GetComponent<Animator>().GetBool("IsBit")));
         Host.Run(0.2f);
         Assert.False(enemy);
+        Enemy(30).Take_Damage(100);
+        Host.Run(0.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevel"));
     }
 
     [Fact]

@@ -81,6 +81,9 @@ public class WorldTests : SceneTest
     {
         var car = Walk<NavMeshTrafficAI>(2, "Traffic");
         var civ = Walk<NavMeshCivAI>(3);
+        var last = Walk<NavMeshTrafficAI>(3, "Traffic");
+        Host.Frame();
+        Near(Wp[0], Ag(last).destination);
         Host.Run(3f, () => car.nextWayPointIndex == 0 && civ.nextWayPointIndex == 0);
         Near(Wp[0], Ag(car).destination);
         Near(Wp[0], Ag(civ).destination);
