@@ -39,7 +39,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        float x, y, z, w;
         Quaternion(System.Numerics.Quaternion q)
         {
             x = q.X;

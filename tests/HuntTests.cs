@@ -238,6 +238,7 @@ public class HuntTests : SceneTest
         Assert.True(enemy.GetComponent<Animator>().GetBool("IsDie"));
         Host.Run(3.9f);
         Assert.Equal((1, 6f, false), (LevelSelections.pick_Target, enemy.transform.position.z, enemy.GetComponent<Animator>().GetBool("IsBit")));
+        Assert.True(enemy);
         Host.Run(0.2f);
         Assert.False(enemy);
         Enemy(30).Take_Damage(100);
